@@ -1,4 +1,6 @@
 using UnityEngine;
+using System.Collections;
+using System.IO;
 
 public class InGameUI : MonoBehaviour {
 	public GameObject gameOver;
@@ -58,9 +60,20 @@ public class InGameUI : MonoBehaviour {
     //GAMEOVER UI ELEMENT SHARE SCORE
 	public void shareImage()
     {
+        File.Delete(Application.persistentDataPath + "/Bla.png");
         Application.CaptureScreenshot("Bla.png");
-        ShareImage (Application.persistentDataPath +"/Bla.png", "", "", "");
+        StartCoroutine("shareWhenSaved");
 	}			
+
+	//the screenshot is written at the end of the frame: share it once it is there
+	IEnumerator shareWhenSaved()
+	{
+		while (!File.Exists(Application.persistentDataPath + "/Bla.png"))
+		{
+			yield return null;
+		}
+		ShareImage (Application.persistentDataPath +"/Bla.png", "", "", "");
+	}
 
 	public static void ShareImage(string imageFileName, string subject, string title, string message)
 	{

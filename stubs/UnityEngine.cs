@@ -283,11 +283,8 @@ namespace UnityEngine
 		public static void Quit () => Engine.quit = true;
 		public static void OpenURL (string url) => Console.WriteLine ("open: " + url);
 
-		public static void CaptureScreenshot (string filename)
-		{
-			Directory.CreateDirectory (persistentDataPath);
-			File.WriteAllBytes (Path.Combine (persistentDataPath, filename), new byte[0]);
-		}
+		// As on a phone, the screenshot is written at the end of the frame.
+		public static void CaptureScreenshot (string filename) => Engine.screenshot = filename;
 	}
 
 	// The phone's share sheet, plain: an object records the calls made on it, and startActivity
@@ -328,7 +325,8 @@ namespace UnityEngine
 
 	// What the engine does each frame, for the start to drive: 60 frames a second; behaviours of
 	// active objects get Start once, then Update; then the Invoke and coroutine timers, then the
-	// physics; a level asked for by LoadLevel replaces the scene at the end of the frame.
+	// physics; at the end of the frame a screenshot asked for is written, and a level asked for by
+	// LoadLevel replaces the scene.
 	public static class Engine
 	{
 		public static readonly List<GameObject> objects = new List<GameObject> ();
@@ -336,6 +334,7 @@ namespace UnityEngine
 		public static bool quit;
 		internal static int level = -1, frame, pressFrame;
 		internal static bool held;
+		internal static string screenshot;
 		static readonly List<(MonoBehaviour owner, float due, IEnumerator routine)> timers = new List<(MonoBehaviour, float, IEnumerator)> ();
 		static readonly HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)> ();
 
@@ -365,6 +364,11 @@ namespace UnityEngine
 					Step (t.owner, t.routine);
 			}
 			Physics ();
+			if (screenshot != null) {
+				Directory.CreateDirectory (Application.persistentDataPath);
+				File.WriteAllBytes (Path.Combine (Application.persistentDataPath, screenshot), new byte[0]);
+				screenshot = null;
+			}
 			if (level >= 0) {
 				int next = level;
 				level = -1;

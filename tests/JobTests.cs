@@ -231,6 +231,7 @@ public class JobTests
 		}
 		Assert.InRange (top, 260, 290);
 		Assert.InRange (player.transform.position.y, -383, -369);
+		Assert.Equal ("P2Walk", player.GetComponent<Animator> ().state);
 	}
 
 	[Fact]
@@ -285,9 +286,15 @@ public class JobTests
 		string file = Path.Combine (Application.persistentDataPath, "Bla.png");
 		File.Delete (file);
 		Play ();
-		Do ("click InGameUI gameOverClick", "click InGameUI shareImage");
+		string attached = "putExtra(EXTRA_STREAM, fromFile(java.io.File(" + file + ")))";
+		Do ("click InGameUI gameOverClick", "click InGameUI shareImage", "wait 0.1");
 		Assert.True (File.Exists (file));
-		Assert.Contains ("putExtra(EXTRA_STREAM, fromFile(java.io.File(" + file + ")))", output.ToString ());
+		Assert.Contains (attached, output.ToString ());
+		// Another share waits for its own screenshot, written at the end of the frame.
+		Do ("click InGameUI shareImage");
+		Assert.Equal (2, output.ToString ().Split (attached).Length);
+		Do ("wait 0.1");
+		Assert.Equal (3, output.ToString ().Split (attached).Length);
 		Do ("click InGameUI mainMenu");
 		Assert.NotNull (Find<GUIManager> ());
 	}
