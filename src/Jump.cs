@@ -28,27 +28,27 @@ public class Jump : MonoBehaviour
         {
             if (GetComponent<Rigidbody2D>().velocity.y < 0)
             {
-                Vector3 newVelo = (Vector3)GetComponent<Rigidbody2D>().velocity;
+                Vector3 newVelo = GetComponent<Rigidbody2D>().velocity;
                 newVelo.y = 0;
                 GetComponent<Rigidbody2D>().velocity = newVelo;
             }
 
             if (GetComponent<Rigidbody2D>().velocity.y < ForceU)
             {
-                Vector2 forceDown = new Vector2(0, 5000);
-                GetComponent<Rigidbody2D>().AddForce(forceDown);
+                Vector2 forceUp = new Vector2(0, 5000);
+                GetComponent<Rigidbody2D>().AddForce(forceUp);
             }
             else
             {
-                Vector2 forceDown = new Vector2(0, 500);
-                GetComponent<Rigidbody2D>().AddForce(forceDown);
+                Vector2 forceUp = new Vector2(0, 500);
+                GetComponent<Rigidbody2D>().AddForce(forceUp);
             }
         }
         else
         {
             if (GetComponent<Rigidbody2D>().velocity.y > 0)
             {
-                Vector3 newVelo = (Vector3)GetComponent<Rigidbody2D>().velocity;
+                Vector3 newVelo = GetComponent<Rigidbody2D>().velocity;
                 newVelo.y = 0;
                 GetComponent<Rigidbody2D>().velocity = newVelo;
             }
