@@ -12,11 +12,11 @@ using Xunit;
 
 // Each test drives the game's scripts in the scenes that the start builds, from the menu,
 // with empty PlayerPrefs, an unpaid store and no score reported yet.
-public class JobTests
+public class GameTests
 {
 	readonly StringWriter output = new StringWriter ();
 
-	public JobTests ()
+	public GameTests ()
 	{
 		Application.persistentDataPath = Path.Combine (Path.GetTempPath (), "runner-tests");
 		PlayerPrefs.DeleteAll ();
